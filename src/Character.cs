@@ -122,10 +122,9 @@ public class Character : MonoBehaviour {
 
     IEnumerator ResetCharPos() {
         while(transform.localPosition.x > -1.7) {
-            // Flips the sprite to face back; a positive Translate with scale -1 does not by itself
-            // move left, so travel depends on the transform's orientation.
+            // Flips the sprite to face back; Translate ignores scale, so the step is negative.
             transform.localScale = new Vector3(-1f, 1f, 1f);
-            transform.Translate(5f * Time.fixedDeltaTime, 0f, 0f);
+            transform.Translate(-5f * Time.fixedDeltaTime, 0f, 0f);
             yield return new WaitForFixedUpdate();
         }
         transform.localScale = new Vector3(1f, 1f, 1f);
@@ -191,7 +190,7 @@ public class Character : MonoBehaviour {
 
                 //방패 먼저 방금 공격 있을시
                 if((Master.STAGELEVEL%5).Equals(0)) {
-                    _Boss.SendMessage("ReCharge", SendMessageOptions.DontRequireReceiver);
+                    _Boss.SendMessage("ReChargeSP", SendMessageOptions.DontRequireReceiver);
                 }
                 return;
             } else {
@@ -210,12 +209,12 @@ public class Character : MonoBehaviour {
                 }
             }
         } else {
-            // bHit false is the other death cause, counted separately; the 100th such death grants
+            // bHit false is the other death cause, counted separately; the 50th such death grants
             // item 3.
             PlayerPrefs.SetInt("DEATHWARM", ++Master.DEATH_WARM);
             SocialManager.UnlockAchievement("ACHIEVEMENT_ID_SUCCESSONFAIL");
 
-            if(Master.DEATH_WARM.Equals(100)) {//불사신
+            if(Master.DEATH_WARM.Equals(50)) {//불사신
                 MasterData.INSTANCE.GetTeca(3, true);
             }
         }
@@ -287,7 +286,7 @@ public class Character : MonoBehaviour {
         // Starts from wherever GhostOut stopped and moves back toward x 0.6.
         while(_Ghost.transform.localPosition.x > 0.6f) {
             _Ghost.transform.localScale = new Vector3(-1f, 1f, 1f);
-            _Ghost.transform.Translate(0.06f, -0.06f, 0f);
+            _Ghost.transform.Translate(-0.06f, -0.06f, 0f);
             yield return new WaitForFixedUpdate();
         }
         _Ghost.transform.localPosition = new Vector2(0.02f, 0.7f);
@@ -310,7 +309,7 @@ public class Character : MonoBehaviour {
 
         while(transform.localPosition.x > -1.7) {
             transform.localScale = new Vector3(-1f, 1f, 1f);
-            transform.Translate(5f * Time.fixedDeltaTime, 0f, 0f);
+            transform.Translate(-5f * Time.fixedDeltaTime, 0f, 0f);
             yield return new WaitForFixedUpdate();
         }
         transform.localScale = new Vector3(1f, 1f, 1f);

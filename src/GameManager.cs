@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour
 	bool bAutoRevive;
 	bool bTecaRevive, bUserRevive;
 	int[] arType = new int[8];
-	public GameObject[] _Pet = new GameObject[11];
+	public GameObject[] _Pet = new GameObject[12];
 	public GameObject[] _Teca = new GameObject[5];
 	#endregion
 	#region 내부 생명주기
@@ -199,7 +199,7 @@ public class GameManager : MonoBehaviour
 		{
 			case 0:
 
-				switch (Random.Range(0, 42))
+				switch (Random.Range(0, 43))
 				{
 					case 0:
 						_Txt_Speech.text = "모험각";

@@ -25,6 +25,7 @@ public class Intro : MonoBehaviour {
         }
 
         Master.GETEVENTREWARD = PlayerPrefs.GetInt("GETEVENTREWARD", 0);
+        Master.EVENTOBJ = PlayerPrefs.GetInt("EVENTOBJ", 0);
 
         // 일일미션 초기화
         int nDate = (today.Year * 10000) + (today.Month * 100) + today.Day;

@@ -298,15 +298,15 @@ public class MasterData : MonoBehaviour
     }
 
     /// <summary>
-    /// The spend total counts toward Teca 4 (10000 gold in checkTeca), but only the saved value is
-    /// updated here, not Master.USE_GOLD.
+    /// The spend total counts toward Teca 4 (10000 gold in checkTeca); it is summed in
+    /// Master.USE_GOLD and saved.
     /// </summary>
     void UseGold(int nCost)
     {
         // Gold is not checked, so it can go negative.
         Master.GOLD -= nCost;
         PlayerPrefs.SetInt("GOLD", Master.GOLD);
-        PlayerPrefs.SetInt("USEGOLD", Master.USE_GOLD + nCost);
+        PlayerPrefs.SetInt("USEGOLD", Master.USE_GOLD += nCost);
     }
 
     /// <summary>

@@ -367,6 +367,7 @@ public class MineManager : MonoBehaviour
 			_PickRelicGuard.SetActive(false);
 			_MineObject.SetActive(true);
 			_Go_MainUI.SetActive(true);
+			m_nTouchType = 0;
 		}
 		
 		

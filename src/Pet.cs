@@ -80,9 +80,9 @@ public class Pet : MonoBehaviour {
 		yield return new WaitForSeconds (0.03f);
 		transform.localScale = new Vector3 (-1, 1, 1);
 		InvokeRepeating ("SpriteChange",0,_CTime);
-		// With scale x at -1, a positive Translate moves the sprite left, back toward the start.
+		// Translate ignores the flipped scale, so a negative step moves it back toward the start.
 		while (transform.localPosition.x > -1f) {
-			transform.Translate (35f*Time.fixedDeltaTime, 0, 0);
+			transform.Translate (-35f*Time.fixedDeltaTime, 0, 0);
 			yield return new WaitForFixedUpdate ();
 		}
 		transform.localScale = new Vector3 (1, 1, 1);
