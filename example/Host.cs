@@ -281,7 +281,7 @@ public class Host {
 		}
 		if(comp is AudioSource) {
 			AudioSource src = (AudioSource)comp;
-			return (src.clip != null ? " clip=" + src.clip.name : "") + (src.mute ? " mute" : "") + (src.pitch != 1f ? " pitch=" + src.pitch.ToString("0.000", CultureInfo.InvariantCulture) : "")
+			return (src.enabled ? "" : " off") + (src.clip != null ? " clip=" + src.clip.name : "") + (src.mute ? " mute" : "") + (src.pitch != 1f ? " pitch=" + src.pitch.ToString("0.000", CultureInfo.InvariantCulture) : "")
 				+ (src.played.Count > 0 ? " played=" + src.played[src.played.Count - 1].name : "");
 		}
 		return "";

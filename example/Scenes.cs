@@ -11,7 +11,7 @@ Intro Intro
 	public const string GAME = @"
 GameManager #GameManager GameManager
 SoundManager SoundManager isLobby=true
-  _sourceBG AudioSource
+  _sourceBG AudioSource enabled=false
   _sourceEff AudioSource
 _FarBG SpriteRenderer @-1.52,0
 _NearBG SpriteRenderer
@@ -42,8 +42,8 @@ _EnemySet @6.5,-3.05
     -_Bullet SpriteRenderer
   -_BonusBox Enemy isBonusBox=true
     _Body SpriteRenderer
-    _DropBox
-      -_DropCoin DropCoin Rigidbody2D SpriteRenderer _isEvent=true
+_DropBox @1.8,-3.05
+  -_DropCoin DropCoin Rigidbody2D SpriteRenderer _isEvent=true
 -_BossUI
   Img_HP Image
   Img_AP Image
@@ -117,7 +117,7 @@ BackButton BackButton
 	public const string MINE = @"
 MineManager #GameManager MineManager
 SoundManager SoundManager
-  _sourceBG AudioSource
+  _sourceBG AudioSource enabled=false
   _sourceEff AudioSource
 _MineObject SkeletonAnimation
 -_RelicPot SkeletonAnimation
