@@ -17,7 +17,8 @@ public class Host {
 	static Dictionary<string, string> m_dicAlias = new Dictionary<string, string> {
 		{ "_Pnl_Welcome", "_Pnl_WTG" }, { "_WelcomeAnim", "_Pnl_WTG" }, { "_Pnl_Comic", "_Pnl_Comics" },
 		{ "_Pnl_UpdateNotice", "_UpdateNotice" }, { "_EffRenderer", "_Effect" }, { "_CoinRenderer", "_GetCoin" },
-		{ "_MineRenderer", "_GetMine" }, { "_RelicDetail", "_Pnl_RelicDetail" }
+		{ "_MineRenderer", "_GetMine" }, { "_RelicDetail", "_Pnl_RelicDetail" },
+		{ "Pet._RIP", "_Character/_RIP" }, { "BackButton._Bullet", "_Enemy/_Bullet" }
 	};
 	static Dictionary<string, Type> m_dicType = new Dictionary<string, Type>();
 	List<GameObject> m_listScene;
@@ -119,8 +120,9 @@ public class Host {
 	/// <summary>
 	/// Each empty field that names an object, a component or an asset is joined to the object of
 	/// that name: first in the script's own object, then among objects that belong to no other
-	/// script, then anywhere. A name found nowhere gets a new object under the script's object,
-	/// hidden for a GameObject and shown for a component.
+	/// script (a part of another script's object is named by its path in m_dicAlias). A name found
+	/// nowhere gets a new object under the script's object, hidden for a GameObject and shown for
+	/// a component.
 	/// </summary>
 	void Join(MonoBehaviour mb) {
 		for(Type type = mb.GetType(); type != typeof(MonoBehaviour); type = type.BaseType) {
@@ -146,7 +148,9 @@ public class Host {
 			return asset;
 		}
 		string sName = m_dicAlias.ContainsKey(sField) ? m_dicAlias[sField] : sField;
-		GameObject go = Lookup(mb.gameObject, sName) ?? Lookup(mb.gameObject, sName.Replace("Renderer", "").Replace("Render", "")) ?? Lookup(mb.gameObject, sName.TrimStart('_'));
+		string sPart = mb.GetType().Name + "." + sField;
+		GameObject go = m_dicAlias.ContainsKey(sPart) ? Find(m_dicAlias[sPart]) : null;
+		go = go ?? Lookup(mb.gameObject, sName) ?? Lookup(mb.gameObject, sName.Replace("Renderer", "").Replace("Render", "")) ?? Lookup(mb.gameObject, sName.TrimStart('_'));
 		if(go == null && type != typeof(GameObject) && mb.gameObject.GetComponent(type) != null) go = mb.gameObject;
 		if(go == null) {
 			go = new GameObject(sName);
@@ -159,7 +163,7 @@ public class Host {
 	}
 
 	GameObject Lookup(GameObject goOwner, string sName) {
-		GameObject goFree = null, goAny = null;
+		GameObject goFree = null;
 		foreach(GameObject go in m_listScene) {
 			if(go.name != sName) continue;
 			Transform owner = null;
@@ -168,9 +172,8 @@ public class Host {
 				if(t.GetComponent<MonoBehaviour>() != null) owner = t;
 			}
 			if(owner == null && goFree == null) goFree = go;
-			if(goAny == null) goAny = go;
 		}
-		return goFree ?? goAny;
+		return goFree;
 	}
 	#endregion
 

@@ -93,12 +93,19 @@ UI
     -_Btn_Weapon Button
     _RT_Weapon RectTransform
       SlotWeapon*1-17 SlotWeapon
+        _Txt_Description Text
+        _Txt_Bonus Text
     _Btn_Pet Button
     -_RT_Pet RectTransform
       SlotPet*1-11 SlotPet
+        _Txt_Description Text
+        _Txt_Bonus Text
     _Btn_Totem Button
     -_RT_Totem RectTransform
       SlotTeca*1-5 SlotTeca
+        _Img_Teca Image
+        _Txt_Description Text
+        _Txt_Bonus Text
   -_Pnl_Help HelpPanel
   -_Pnl_WTG Animator
     _Txt_HelloWord Text
