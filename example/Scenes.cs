@@ -90,6 +90,7 @@ UI
     _Txt_Bonus Text
     _Txt_GT_Get Text
   -_Pnl_Shop Shop
+    _Txt_Gold Text
     -_Btn_Weapon Button
     _RT_Weapon RectTransform
       SlotWeapon*1-17 SlotWeapon
