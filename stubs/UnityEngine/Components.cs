@@ -66,6 +66,8 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.UI {
+	using System;
+
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
 	}
@@ -75,8 +77,10 @@ namespace UnityEngine.UI {
 	}
 
 	public class Image : Graphic {
+		float m_fFill = 1f;
 		public Sprite sprite;
-		public float fillAmount = 1f;
+
+		public float fillAmount { get { return m_fFill; } set { m_fFill = Math.Max(0f, Math.Min(1f, value)); } }
 	}
 
 	public class Button : Behaviour {
