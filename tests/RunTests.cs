@@ -38,7 +38,7 @@ public class RunTests {
 			Assert.False(p.Shown("_Character/_Shield"));
 			Assert.False(p.Shown("_Pnl_Score"));
 			p.Do("wait 1");
-			Assert.True(p.Fill("Img_AP") > 0f);
+			Assert.InRange(p.Fill("Img_AP"), 0.05f, 0.5f);
 			int nGold = int.Parse(p.Text("_Pnl_InScore/_Txt_Gold")), nScore = int.Parse(p.Text("_Txt_Score"));
 			// A shield takes the hit of its colour and falls; without one the hit does damage.
 			bool bShield = p.Obj("_Boss/_Weapon").activeSelf;
