@@ -17,17 +17,11 @@ namespace UnityEngine.Advertisements {
 		public static bool ready = true;
 		public static ShowResult result = ShowResult.Finished;
 
-		/// <summary>
-		/// How many videos were shown.
-		/// </summary>
-		public static int shown;
-
 		public static bool IsReady(string placementId) {
 			return ready;
 		}
 
 		public static void Show(string placementId, ShowOptions showOptions) {
-			shown++;
 			if(showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(result);
 		}
 	}

@@ -19,14 +19,9 @@ namespace GoogleMobileAds.Api {
 	}
 
 	public class BannerView {
-		/// <summary>
-		/// The banner last made, for the host to read.
-		/// </summary>
-		public static BannerView last;
 		public bool isShown;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) {
-			last = this;
 		}
 
 		public void LoadAd(AdRequest request) {

@@ -34,7 +34,6 @@ namespace Spine {
 			rotation = data.rotation;
 		}
 
-		public BoneData Data { get { return data; } }
 		public float Rotation { get { return rotation; } set { rotation = value; } }
 	}
 
@@ -63,13 +62,8 @@ namespace Spine {
 	}
 
 	public abstract class CurveTimeline {
-		int m_nFrameCount;
-
 		public CurveTimeline(int frameCount) {
-			m_nFrameCount = frameCount;
 		}
-
-		public int FrameCount { get { return m_nFrameCount; } }
 
 		/// <summary>
 		/// Nothing in the project sets a curve, so every frame is linear.

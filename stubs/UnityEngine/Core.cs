@@ -20,9 +20,7 @@ namespace UnityEngine {
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public Vector2 normalized { get { return ((Vector3)this).normalized; } }
 	}
 
 	public struct Vector3 {
@@ -46,10 +44,6 @@ namespace UnityEngine {
 				return fLength > 1e-5f ? this * (1f / fLength) : zero;
 			}
 		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z);
-		}
 	}
 
 	public struct Color {
@@ -66,10 +60,6 @@ namespace UnityEngine {
 		}
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F2}, {1:F2}, {2:F2}, {3:F2})", r, g, b, a);
-		}
 	}
 
 	public struct Color32 {
@@ -89,9 +79,7 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public static int Max(int a, int b) { return Math.Max(a, b); }
-		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 	}
 
@@ -118,10 +106,6 @@ namespace UnityEngine {
 	}
 
 	public static class Debug {
-		public static void Log(object message) {
-			Console.WriteLine(message);
-		}
-
 		public static void LogError(object message) {
 			Console.WriteLine("Error: " + message);
 		}

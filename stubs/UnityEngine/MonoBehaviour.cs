@@ -30,10 +30,6 @@ namespace UnityEngine {
 			Engine.m_listCoroutine.RemoveAll(co => co.m_Owner == this && co.m_sName == methodName);
 		}
 
-		public void StopAllCoroutines() {
-			Engine.m_listCoroutine.RemoveAll(co => co.m_Owner == this);
-		}
-
 		public void Invoke(string methodName, float time) {
 			Engine.m_listInvoke.Add(new Engine.Invocation { m_Owner = this, m_sName = methodName, m_dDue = Time.m_dTime + time, m_fRepeat = -1f });
 		}
@@ -42,16 +38,8 @@ namespace UnityEngine {
 			Engine.m_listInvoke.Add(new Engine.Invocation { m_Owner = this, m_sName = methodName, m_dDue = Time.m_dTime + time, m_fRepeat = repeatRate });
 		}
 
-		public void CancelInvoke() {
-			Engine.m_listInvoke.RemoveAll(inv => inv.m_Owner == this);
-		}
-
 		public void CancelInvoke(string methodName) {
 			Engine.m_listInvoke.RemoveAll(inv => inv.m_Owner == this && inv.m_sName == methodName);
-		}
-
-		public bool IsInvoking(string methodName) {
-			return Engine.m_listInvoke.Exists(inv => inv.m_Owner == this && inv.m_sName == methodName);
 		}
 
 		internal override Component Clone() {
@@ -100,7 +88,6 @@ namespace UnityEngine {
 		public static float timeScale = 1f;
 		public static float fixedDeltaTime = 0.02f;
 
-		public static float time { get { return (float)m_dTime; } }
 		public static float deltaTime { get { return fixedDeltaTime * timeScale; } }
 	}
 
@@ -123,8 +110,6 @@ namespace UnityEngine {
 		internal static bool m_bLoading;
 		static int m_nFrame, m_nFixedStep;
 		static Dictionary<string, MethodInfo> m_dicMethod = new Dictionary<string, MethodInfo>();
-
-		public static int frameCount { get { return m_nFrame; } }
 
 		/// <summary>
 		/// Every object that lives now, in the order it was made.
