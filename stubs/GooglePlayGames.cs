@@ -2,13 +2,8 @@
 // sign-in service: activating it leaves UnityEngine.Social's local player in charge.
 namespace GooglePlayGames.BasicApi {
 	public struct PlayGamesClientConfiguration {
-		public bool savedGames;
-
 		public class Builder {
-			bool m_bSavedGames;
-
 			public Builder EnableSavedGames() {
-				m_bSavedGames = true;
 				return this;
 			}
 
@@ -17,7 +12,7 @@ namespace GooglePlayGames.BasicApi {
 			}
 
 			public PlayGamesClientConfiguration Build() {
-				return new PlayGamesClientConfiguration { savedGames = m_bSavedGames };
+				return new PlayGamesClientConfiguration();
 			}
 		}
 	}
@@ -28,13 +23,11 @@ namespace GooglePlayGames {
 
 	public static class PlayGamesPlatform {
 		public static bool DebugLogEnabled;
-		public static bool activated;
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration) {
 		}
 
 		public static void Activate() {
-			activated = true;
 		}
 	}
 }

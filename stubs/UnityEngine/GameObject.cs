@@ -211,7 +211,6 @@ namespace UnityEngine {
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
-		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 
 		public T GetComponent<T>() {
 			return m_GameObject.GetComponent<T>();
