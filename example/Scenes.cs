@@ -118,6 +118,12 @@ UI
     _Txt_Exit Text
     _Txt_ExYes Text
     _Txt_ExNo Text
+  -_UpdateNotice
+  -_Pnl_Comics
+  -_Pnl_BookStore
+  -_Pnl_Review
+  -_Pnl_Pause
+    -_Img_CoffeeTime
   _Img_Blink Image UISpriteChanger _CTime=0.5
 BackButton BackButton
 ";
@@ -136,7 +142,7 @@ UI
     _Txt_Mine Text
     _Img_HPGauge Image
     _SelectMining Button
-    _FastMining Button
+      _FastMining Button
   _Txt_Speech Text
   -_PickRelicGuard
   -_Pnl_PickRelic
@@ -145,6 +151,7 @@ UI
       _LockPnl
   -_Pnl_RelicDetail RelicInfomation
   -_Pnl_SelectMode
+  -_Pnl_Comics
   -_Pnl_Exit
     _Txt_Exit Text
     _Txt_ExYes Text

@@ -82,18 +82,26 @@ public class TitleTests {
 
 	[Fact]
 	public void TheBackKeyClosesPanelsPausesAndAsksBeforeQuitting() {
-		using(Play p = new Play("LASTDAY=99999999", "FIRSTOPEN=1", "VERSION=108", "LANGUAGE=1", "HIGHSCORE=250")) {
+		using(Play p = new Play("LASTDAY=99999999", "LANGUAGE=0", "HIGHSCORE=250")) {
 			p.Title();
-			p.Do("tap GameManager Btn_Shop true", "key escape");
+			Assert.True(p.Shown("_Pnl_Comics") && p.Shown("_UpdateNotice"));
+			p.Do("key escape");
+			Assert.False(p.Shown("_Pnl_Comics"));
+			p.Do("key escape");
+			Assert.False(p.Shown("_UpdateNotice"));
+			p.Do("tap GameManager Btn_BookStore true", "key escape");
+			Assert.False(p.Shown("_Pnl_BookStore"));
+			p.Do("key escape");
 			Assert.False(p.Shown("_Pnl_Shop"));
 			p.Do("key escape");
 			Assert.True(p.Shown("_Pnl_Exit"));
-			Assert.Equal("Quit the\nGame?", p.Text("_Txt_Exit"));
+			Assert.Equal("게임을 종료\n하시겠습니까?", p.Text("_Txt_Exit"));
 			p.Do("key escape");
 			Assert.False(p.Shown("_Pnl_Exit"));
 			p.Start();
 			Assert.True(p.Shown("_Pnl_Review"));
-			p.Do("tap BackButton Btn_ExitReview true");
+			p.Do("tap BackButton Btn_ExitReview false");
+			Assert.False(p.Shown("_Pnl_Review"));
 			Assert.Equal("1", p.Saved("REQREVIEW"));
 			Assert.True(p.Shown("_Pnl_Help"));
 			p.Do("tap BackButton Btn_ExitHelp true");
