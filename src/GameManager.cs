@@ -346,8 +346,8 @@ public class GameManager : MonoBehaviour
 	{
 		if (bRight)
 		{
-			// The language cycles between 0 and 1 in both directions. The scene reload applies the
-			// new texts.
+			// The language cycles between 0 and 1 in both directions. The tables are read again
+			// and the scene reload applies the new texts.
 			if ((++Master.LANGUAGE).Equals(2))
 			{
 				Master.LANGUAGE = 0;
@@ -362,6 +362,7 @@ public class GameManager : MonoBehaviour
 		}
 
 		PlayerPrefs.SetInt("LANGUAGE", Master.LANGUAGE);
+		MasterData.INSTANCE.ReadDataFile();
 		SceneManager.LoadScene("Game");
 	}
 
@@ -443,7 +444,9 @@ public class GameManager : MonoBehaviour
 	{
 		if (_Btn_RewardVideo.activeSelf)
 		{
+			// An offer still up when the run starts lapses.
 			RewardBtnOut();
+			Master.REWARDTYPE = 0;
 		}
 
 		_Go_Event.SetActive(false);

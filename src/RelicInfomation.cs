@@ -38,8 +38,10 @@ public class RelicInfomation : MonoBehaviour {
 		if(tmpData.LEVEL > 0) {
 				_LockPnl.SetActive(false);
 				_Img_Relic.color = Color.white;
-				if(tmpData.LEVEL.Equals(tmpData.MAXLEVEL))
+				if(tmpData.LEVEL.Equals(tmpData.MAXLEVEL)) {
 						_Txt_Name.text = tmpData.NAME+" (MAX)";
+						_Txt_New.text = "Level Up";
+				}
 				else {
 						_Txt_Name.text = tmpData.NAME+" (Lv."+tmpData.LEVEL+")";
 

@@ -64,6 +64,12 @@ public class MineTests {
 			p.Do("tap MineManager Btn_PickRelic true");
 			Assert.True(p.Shown("_Pnl_PickRelic"));
 		}
+		using(Play p = new Play("LANGUAGE=1", "MINE=130", "RLIST=9,9,9,9,9,9,9,9,9")) {
+			p.Title();
+			p.Do("tap BackButton Btn_SelectMode 2", "tap MineManager Btn_PickRelic true", "tap MineManager Btn_MineToRelic", "tap MineManager Btn_MineTouch", "wait 4");
+			Assert.EndsWith("(MAX)", p.Text("_Pnl_RelicDetail/_Txt_Name"));
+			Assert.Equal("Level Up", p.Text("_Txt_New"));
+		}
 	}
 
 	[Fact]

@@ -44,14 +44,17 @@ public class TitleTests {
 
 	[Fact]
 	public void TouchToStartWelcomesAndTheLanguageSwitchReloadsTheTexts() {
-		using(Play p = new Play("LANGUAGE=0")) {
+		using(Play p = new Play("LANGUAGE=0", "HELPON=0")) {
 			p.Do("tap GameManager Btn_TouchToStart");
 			Assert.Equal("WelcomeToGame", p.Obj("_Pnl_WTG").GetComponent<Animator>().state);
 			p.Do("wait 2.5");
 			Assert.False(p.Shown("_Pnl_WTG"));
 			Assert.True(p.Sound("_sourceBG").enabled);
 			Assert.True(p.Shown("_Btn_RewardVideo"));
-			p.Do("tap GameManager Btn_LanguageChg true");
+			// After a run the tables are no longer read at the scene's load, so the switch reads them.
+			p.Start();
+			p.WrongAttack(2.2f);
+			p.Do("tap GameManager Btn_Home false", "tap GameManager Btn_LanguageChg true");
 			Assert.Equal("1", p.Saved("LANGUAGE"));
 			Assert.Equal("Touch Me!", p.Text("_Txt_HelloWord"));
 			Assert.Equal("English", p.Text("_Txt_CurLanguage"));
