@@ -888,9 +888,9 @@ public class GameManager : MonoBehaviour
 
 				if (Master.STAGELEVEL.Equals(1)) { SocialManager.UnlockAchievement("CgkIkcSUy94VEAIQBA"); }
 
-				SetTower();
 				// The reward grows by one every 15 stages. Stage 14 gives 1 and stage 15 gives 2.
 				AddScore(Mathf.Max(1, (Master.STAGELEVEL / 15) + 1));
+				SetTower();
 			}
 			else
 			{

@@ -10,7 +10,9 @@ public class UISpriteChanger : MonoBehaviour {
 	
 	void OnEnable () {
 		bFirst = true;
-		// Swaps between the two sprites every _CTime seconds, starting at once with _Spr[0].
+		// Swaps between the two sprites every _CTime seconds, starting at once with _Spr[0]. The
+		// swaps of an earlier enable are cancelled first so they do not stack.
+		CancelInvoke ("SpriteChange");
 		InvokeRepeating ("SpriteChange", 0f, _CTime);
 	}
 	

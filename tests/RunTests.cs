@@ -59,12 +59,12 @@ public class RunTests {
 			p.Title();
 			p.Start();
 			p.ClearTo("_BonusBox");
-			// 16 towers (2 each once the next stage is 15 or more) and the bosses of stages 5, 10
-			// and 15.
-			Assert.Equal("33", p.Text("_Txt_Score"));
+			// 16 towers (1 each up to stage 14, 2 each past stage 15) and the bosses of stages 5,
+			// 10 and 15.
+			Assert.Equal("32", p.Text("_Txt_Score"));
 			int nGold = int.Parse(p.Text("_Pnl_InScore/_Txt_Gold"));
 			p.Attack(0, 3.5f);
-			Assert.Equal("49", p.Text("_Txt_Score"));
+			Assert.Equal("48", p.Text("_Txt_Score"));
 			Assert.Equal((nGold + 8).ToString(), p.Text("_Pnl_InScore/_Txt_Gold"));
 			Assert.True(p.Shown("_Pnl_Bonus"));
 			Assert.Equal("<color=#F1FF0BFF>C</color> O I N - R U S H", p.Text("_Txt_CoinRush"));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityEngine.Advertisements;
 using GoogleMobileAds.Api;
 using Xunit;
@@ -45,6 +46,14 @@ public class TitleTests {
 	[Fact]
 	public void TouchToStartWelcomesAndTheLanguageSwitchReloadsTheTexts() {
 		using(Play p = new Play("LANGUAGE=0", "HELPON=0")) {
+			// Shown again, the blinking image starts over and swaps once each half second.
+			Image imgBlink = p.Obj("_Img_Blink").GetComponent<Image>();
+			imgBlink.gameObject.SetActive(false);
+			imgBlink.gameObject.SetActive(true);
+			p.Do("wait 0.48");
+			Assert.Equal("_Img_Blink._Spr0", imgBlink.sprite.name);
+			p.Do("wait 0.04");
+			Assert.Equal("_Img_Blink._Spr1", imgBlink.sprite.name);
 			p.Do("tap GameManager Btn_TouchToStart");
 			Assert.Equal("WelcomeToGame", p.Obj("_Pnl_WTG").GetComponent<Animator>().state);
 			p.Do("wait 2.5");
