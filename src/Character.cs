@@ -211,10 +211,10 @@ public class Character : MonoBehaviour {
         } else {
             // bHit false is the other death cause, counted separately; the 50th such death grants
             // item 3.
-            PlayerPrefs.SetInt("DEATHWARM", ++Master.DEATH_WARM);
+            PlayerPrefs.SetInt("DEATHWARM", ++Master.DEATH_WORM);
             SocialManager.UnlockAchievement("ACHIEVEMENT_ID_SUCCESSONFAIL");
 
-            if(Master.DEATH_WARM.Equals(50)) {//불사신
+            if(Master.DEATH_WORM.Equals(50)) {//불사신
                 MasterData.INSTANCE.GetTeca(3, true);
             }
         }

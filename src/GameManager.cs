@@ -605,10 +605,10 @@ public class GameManager : MonoBehaviour
 			yield return new WaitForFixedUpdate();
 		}
 
-		SetTower(); StartCoroutine("MoveDarKWorm"); _UI_SpeechBubble.SetActive(false);
+		SetTower(); StartCoroutine("MoveDarkWorm"); _UI_SpeechBubble.SetActive(false);
 	}
 
-	IEnumerator MoveDarKWorm()
+	IEnumerator MoveDarkWorm()
 	{
 		_Img_Warning.gameObject.SetActive(true);
 
@@ -1093,7 +1093,7 @@ public class GameManager : MonoBehaviour
 	{
 		// The worm only chases again when revived past stage 10. Boss stages refill the boss
 		// charge.
-		if (Master.STAGELEVEL > 10) { StartCoroutine("MoveDarKWorm"); }
+		if (Master.STAGELEVEL > 10) { StartCoroutine("MoveDarkWorm"); }
 		if ((Master.STAGELEVEL % 5).Equals(0)) { _Boss.SendMessage("ReChargeSP", SendMessageOptions.RequireReceiver); }
 
 		_Btn_SetA.SetActive(true);
@@ -1106,7 +1106,7 @@ public class GameManager : MonoBehaviour
 	{
 		Master.LOCKBTN = true;
 		// The chase stops before the revive check, so a revive restarts it through ReviveEnd.
-		StopCoroutine("MoveDarKWorm");
+		StopCoroutine("MoveDarkWorm");
 
 		// The teca or news wing revives only once per run. bTecaRevive is cleared in InitGame.
 		if (bAutoRevive && !bTecaRevive)

@@ -112,21 +112,21 @@ public class Intro : MonoBehaviour {
         Master.DEATH_MONSTER = PlayerPrefs.GetInt("DEATHMONSTER", 0);
 
         // Teca - 50 에스파 처단.
-        Master.DEATH_WARM = PlayerPrefs.GetInt("DEATHWARM", 0);
+        Master.DEATH_WORM = PlayerPrefs.GetInt("DEATHWARM", 0);
 
         // Teca - 100 부활 영상 시청.
         Master.REVIVE_VIDEO = PlayerPrefs.GetInt("REVIVEVIDEO", 0);
 
         // 소리 ON/OFF.
         if (PlayerPrefs.GetInt("SOUNDBGM", 1).Equals(0))
-            Master.SOUNG_BGM = false;
+            Master.SOUND_BGM = false;
         else
-            Master.SOUNG_BGM = true;
+            Master.SOUND_BGM = true;
 
         if (PlayerPrefs.GetInt("SOUNDEFF", 1).Equals(0))
-            Master.SOUNG_EFF = false;
+            Master.SOUND_EFF = false;
         else
-            Master.SOUNG_EFF = true;
+            Master.SOUND_EFF = true;
     }
 
     /// <summary>

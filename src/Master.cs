@@ -55,12 +55,12 @@ public static class Master
     // 개인별 도전과제.
     public static int USE_GOLD;                 // Teca - 1만골드 사용.
     public static int DEATH_MONSTER;            // Teca - 100 대포 파괴.
-    public static int DEATH_WARM;               // Teca - 50 에스파 처단.
+    public static int DEATH_WORM;               // Teca - 50 에스파 처단.
     public static int REVIVE_VIDEO;             // Teca - 100 부활 영상 시청.
 
     // 사운드
-    public static bool SOUNG_BGM = true;
-    public static bool SOUNG_EFF = true;
+    public static bool SOUND_BGM = true;
+    public static bool SOUND_EFF = true;
 
     // 공용.
     public static GameObject GO_PET;

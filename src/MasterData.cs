@@ -521,7 +521,7 @@ public class MasterData : MonoBehaviour
         // Throws if weapon 2 is not in the table.
         if (INSTANCE.getData_Weapon(2).HAVE) GetTeca(1, false);
         if (Master.DEATH_MONSTER >= 100) GetTeca(2, false);
-        if (Master.DEATH_WARM >= 50) GetTeca(3, false);
+        if (Master.DEATH_WORM >= 50) GetTeca(3, false);
         if (Master.USE_GOLD >= 10000) GetTeca(4, false);
         if (Master.REVIVE_VIDEO >= 100) GetTeca(5, false);
     }

@@ -49,27 +49,27 @@ public class SoundManager : MonoBehaviour {
 	public void PauseGame(bool bPause) {
 		// Only sources the player has enabled are touched, so resuming never unmutes a source that
 		// was switched off.
-		if (Master.SOUNG_BGM) {
+		if (Master.SOUND_BGM) {
 			_sourceBG.mute = bPause;
 		}
 		
-		if (Master.SOUNG_EFF) {
+		if (Master.SOUND_EFF) {
 			_sourceEff.mute = bPause;
 		}
 	}
 
 	public void SetBGM(bool bChange) {
 		if (bChange) {
-			Master.SOUNG_BGM = !Master.SOUNG_BGM;
+			Master.SOUND_BGM = !Master.SOUND_BGM;
 			
-			if (Master.SOUNG_BGM) {
+			if (Master.SOUND_BGM) {
 				PlayerPrefs.SetInt ("SOUNDBGM", 1);
 			} else {
 				PlayerPrefs.SetInt ("SOUNDBGM", 0);
 			}
 		}
 
-		if (Master.SOUNG_BGM == false) {
+		if (Master.SOUND_BGM == false) {
 			// The toggle icons exist only in the lobby. Elsewhere only the mute state changes.
 			if(isLobby) {
 				_Img_RealBGM.sprite = (Sprite)Resources.Load ("UI/Img_BGMOff", typeof(Sprite));
@@ -89,16 +89,16 @@ public class SoundManager : MonoBehaviour {
 
 	public void SetEff(bool bChange) {
 		if (bChange) {
-			Master.SOUNG_EFF = !Master.SOUNG_EFF;
+			Master.SOUND_EFF = !Master.SOUND_EFF;
 			
-			if (Master.SOUNG_EFF) {
+			if (Master.SOUND_EFF) {
 				PlayerPrefs.SetInt ("SOUNDEFF", 1);
 			} else {
 				PlayerPrefs.SetInt ("SOUNDEFF", 0);
 			}
 		}
 
-		if (Master.SOUNG_EFF == false) {
+		if (Master.SOUND_EFF == false) {
 			if(isLobby) {
 				_Img_RealEff.sprite = (Sprite)Resources.Load ("UI/Img_EffectOff", typeof(Sprite));
 				_FakeEff.GetComponent<SpriteRenderer>().sprite = (Sprite)Resources.Load ("UI/Img_EffectOff", typeof(Sprite));
