@@ -584,22 +584,22 @@ public class MasterData : MonoBehaviour
 
                 foreach (XmlNode childNodes in node.ChildNodes)
                 {
-                    TecaInfo winfo = new TecaInfo();
+                    TecaInfo tinfo = new TecaInfo();
 
-                    winfo.IDX = Convert.ToInt32(childNodes.Attributes.GetNamedItem("idx").Value);
+                    tinfo.IDX = Convert.ToInt32(childNodes.Attributes.GetNamedItem("idx").Value);
 
-                    if (winfo.IDX > Master.MAXTECA)
+                    if (tinfo.IDX > Master.MAXTECA)
                         break;
 
-                    winfo.NAME = childNodes.Attributes.GetNamedItem("name").Value;
-                    winfo.HINT = childNodes.Attributes.GetNamedItem("hint").Value;
-                    winfo.SIMPLE = childNodes.Attributes.GetNamedItem("simple").Value;
-                    winfo.DESCRIPTION = childNodes.Attributes.GetNamedItem("text").Value;
-                    winfo.BONUS = childNodes.Attributes.GetNamedItem("bonus").Value;
+                    tinfo.NAME = childNodes.Attributes.GetNamedItem("name").Value;
+                    tinfo.HINT = childNodes.Attributes.GetNamedItem("hint").Value;
+                    tinfo.SIMPLE = childNodes.Attributes.GetNamedItem("simple").Value;
+                    tinfo.DESCRIPTION = childNodes.Attributes.GetNamedItem("text").Value;
+                    tinfo.BONUS = childNodes.Attributes.GetNamedItem("bonus").Value;
                     // Owned state always starts false; checkTeca and GetTeca set it later.
-                    winfo.HAVE = false;
+                    tinfo.HAVE = false;
 
-                    AddData_Teca(winfo.IDX, winfo);
+                    AddData_Teca(tinfo.IDX, tinfo);
                 }
             }
         }

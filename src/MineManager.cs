@@ -310,7 +310,7 @@ public class MineManager : MonoBehaviour
 						_GetMine.transform.Translate (0, 0.01f, 0);
 						// The alpha drops by 5 per step over about 25 steps, so it stays above
 						// zero and the byte cast does not wrap.
-						_MineRenderer.color = new Color32((byte)255,(byte)255,(byte)255,(byte)nAlpha);
+						_MineRenderer.color = new Color32(255,255,255,(byte)nAlpha);
 						nAlpha -= 5;
 						yield return new WaitForFixedUpdate ();
 				}
