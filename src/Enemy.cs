@@ -109,7 +109,7 @@ public class Enemy : MonoBehaviour {
 				// fireball.
 				if(Master.LASTPET.Equals(7)) {
 					if(Random.Range(1,11).Equals(1)) {
-						Master.GO_PET.SendMessage("DonAttackMe",SendMessageOptions.DontRequireReceiver);
+						Master.GO_PET.SendMessage("DontAttackMe",SendMessageOptions.DontRequireReceiver);
 						CancelInvoke("ChargeSP");
 					} else {
 						StartCoroutine("FireBall");

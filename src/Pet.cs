@@ -49,7 +49,7 @@ public class Pet : MonoBehaviour {
 		}
 	}
 
-	public void DonAttackMe(){
+	public void DontAttackMe(){
 		
 		if (!isPet) {
 			return;
